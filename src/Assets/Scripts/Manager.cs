@@ -93,7 +93,6 @@ public class Manager : MonoBehaviour
     }
     public void Reset()
     {
-        PreGameScreen.SetActive(true);
         QuestionsEditScreen.SetActive(false);
         QuestionViewScreen.SetActive(false);
         DoneScreen.SetActive(false);
@@ -103,6 +102,9 @@ public class Manager : MonoBehaviour
             Categories.Add(item);
         }
         UsedCategories.Clear();
+        PreGameScreen.SetActive(true);
+        SortCategorys();
+        done = false;
     }
     public void NewBoard()
     {
@@ -159,7 +161,7 @@ public class Manager : MonoBehaviour
         //golden Ticket Logic
         int ticketCount = (int)Mathf.Floor(UsedCategorieCount / 3);
 
-        int[] golden = new int[ticketCount];
+        int[] golden = new int[useGoldenTicket ? ticketCount : 0];
         //randomChoose
         if (useGoldenTicket)
         {
