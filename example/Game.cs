@@ -159,7 +159,6 @@ public static class Game
     static string Frame()
     {
         PlayerLoop.RunFrame();
-        var list = CategoryManager.instance.PrefabParent.transform;
         int row = 0;
         for (int i = 0; i < list.childCount; i++)
             if (!list.GetChild(i).GetComponent<LayoutElement>().ignoreLayout)
@@ -173,7 +172,6 @@ public static class Game
         var screen = new StringBuilder();
         if (manager.PreGameScreen.activeSelf)
         {
-            var list = CategoryManager.instance.PrefabParent.transform;
             for (int i = 0; i < list.childCount; i++)
             {
                 var cate = list.GetChild(i).GetComponent<Cate>();
@@ -217,7 +215,8 @@ public static class Game
     }
 
     static T Add<T>(string name, GameObject parent) where T : Component, new() => Child(name, parent).AddComponent<T>();
-    static Cate Entry(int index) => CategoryManager.instance.PrefabParent.transform.GetChild(index).GetComponent<Cate>();
+    static Transform list => CategoryManager.instance.PrefabParent.transform;
+    static Cate Entry(int index) => list.GetChild(index).GetComponent<Cate>();
     static TMP_InputField Shown(QuestionInput question) => question.QuesitonTypes[1].activeSelf ? question.ImageQuestionText : question.QuestionsOnlyText;
     static string Size(Sprite sprite) => sprite == null ? "" : $" [image {sprite.texture.width}x{sprite.texture.height}]";
 }
