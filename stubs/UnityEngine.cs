@@ -85,7 +85,7 @@ namespace UnityEngine
         {
             var c = new T { gameObject = this, name = name };
             components.Add(c);
-            Refresh();
+            (c as MonoBehaviour)?.Set(activeInHierarchy);
             return c;
         }
 
