@@ -28,12 +28,13 @@ public class GameTests : IDisposable
 
     static string Run(params string[] commands) => commands.Select(Game.Do).ToArray().Last();
 
-    static int GoldenQuestions() => Enumerable.Range(0, 30).Count(i =>
+    // Column * 5 + question of each golden question on the board.
+    static int[] GoldenQuestions() => Enumerable.Range(0, 30).Where(i =>
     {
         var question = Run($"press {i / 5} {i % 5}");
         Run("back");
         return question.Contains(" for 2X ") && question.Contains(", golden");
-    });
+    }).ToArray();
 
     [Fact]
     public void StartListsTheCategoriesSixToABoard()
@@ -47,6 +48,7 @@ public class GameTests : IDisposable
     {
         Assert.Equal("Edit: Science\n200 text: \n300 text: \n400 text: \n500 text: \n600 text: \n", Run("add Science"));
         Assert.Contains("7. board 2: 8\n8. board 2: Science\n", Run("save", "close"));
+        Assert.Contains("Science: (200) (400) (600) (800) (1000)\n", Run("delete 8", "add Science", "close", "board", "board"));
     }
 
     [Fact]
@@ -60,10 +62,9 @@ public class GameTests : IDisposable
     public void EditSavesTheChangedQuestions()
     {
         Assert.Contains("1000 text: Who is the smartest one in the room?\n", Run("edit 0"));
-        Assert.StartsWith("0. board 1: Quiz\n", Run("name Quiz", "points 0 300", "text 0 Capital of France?", "save", "close"));
-        var question = Run("board", "press 0 0");
-        Assert.StartsWith("Quiz for ", question);
-        Assert.EndsWith("300\nCapital of France?\n", question);
+        Assert.StartsWith("0. board 1: Quiz\n", Run("name Quiz", "points 0 300", "points 1", "text 0 Capital of France?", "save", "close"));
+        Assert.Equal("Quiz for 300\nCapital of France?\n", Run("golden", "board", "press 0 0"));
+        Assert.StartsWith("Quiz for 0\n", Run("back", "press 0 1"));
     }
 
     [Fact]
@@ -143,11 +144,20 @@ public class GameTests : IDisposable
     public void GoldenTicketsGiveAFullBoardTwoGoldenQuestionsAndNoneWhenOff()
     {
         Run("board");
-        Assert.Equal(2, GoldenQuestions());
+        Assert.Equal(2, GoldenQuestions().Length);
         Run("golden", "reset", "board");
-        Assert.Equal(0, GoldenQuestions());
+        Assert.Empty(GoldenQuestions());
         Run("golden", "board");
-        Assert.Equal(0, GoldenQuestions());
+        Assert.Empty(GoldenQuestions());
+    }
+
+    [Fact]
+    public void GoldenTicketsCanFallOnTheLastColumnAndOnTheFirstAndLastQuestion()
+    {
+        var golden = Enumerable.Range(0, 40).SelectMany(board => { Run("reset", "board"); return GoldenQuestions(); }).ToArray();
+        Assert.Contains(golden, i => i / 5 == 5);
+        Assert.Contains(golden, i => i % 5 == 0);
+        Assert.Contains(golden, i => i % 5 == 4);
     }
 
     [Fact]

@@ -17,14 +17,14 @@ public class CategorieSetter : MonoBehaviour
         myCategorie = newCategorie;
         this.butt.text = newCategorie.categorieName;
 
-        int[] golden = new int[goldenTickets];
+        int[] golden = Enumerable.Repeat(-1, goldenTickets).ToArray();
         //randomChoose
         for (int i = 0; i < goldenTickets; i++)
         {
-            var r = UnityEngine.Random.Range(0, 4);
+            var r = UnityEngine.Random.Range(0, myButtons.Length);
             while (golden.Contains(r))
             {
-                r = UnityEngine.Random.Range(0, 4);
+                r = UnityEngine.Random.Range(0, myButtons.Length);
             }
             golden[i] = r;
         }
@@ -32,7 +32,7 @@ public class CategorieSetter : MonoBehaviour
         for (int i = 0; i < myButtons.Length; i++)
         {
             myButtons[i].ReEnable();
-            if (myCategorie.categorieName == "X")
+            if (myCategorie.categorieName == "X" || myCategorie.questions.Count == 0)
             {
                 myButtons[i].Disable();
             }

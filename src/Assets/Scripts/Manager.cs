@@ -167,7 +167,7 @@ public class Manager : MonoBehaviour
         {
             for (int i = 0; i < ticketCount; i++)
             {
-                golden[i] = UnityEngine.Random.Range(0, UsedCategorieCount - 1);
+                golden[i] = UnityEngine.Random.Range(0, UsedCategorieCount);
             }
         }
 

@@ -19,7 +19,7 @@ public class QuestionInput : MonoBehaviour
         var text = getCurrentQuestionText();
         return new Question()
         {
-            pointWorth = int.Parse(points.text),
+            pointWorth = int.TryParse(points.text, out var worth) ? worth : 0,
             Type = (QuestionType)currentType,
             questionText = text,
             image = returnImage,
