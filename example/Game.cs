@@ -14,7 +14,7 @@ public static class Game
 {
     public static GameObject root;
     static Scrolling scrolling;
-    static Debuggerrrr debugger;
+    static DebugThing debugger;
 
     public static string Build()
     {
@@ -90,7 +90,7 @@ public static class Game
         looker.ImageQuestionText = Add<TextMeshProUGUI>("Text", image);
         looker.ImageDisplay = Add<Image>("Image", image);
         looker.Parents = new List<GameObject> { text, image };
-        debugger = Add<Debuggerrrr>("Debugger", root);
+        debugger = Add<DebugThing>("Debugger", root);
 
         root.SetActive(true);
         return Frame();

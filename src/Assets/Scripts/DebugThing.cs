@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class Debuggerrrr : MonoBehaviour
+public class DebugThing : MonoBehaviour
 {
     public void DebugMessage()
     {
