@@ -22,7 +22,7 @@ namespace SFB
     }
 }
 
-// The file browser ships this library; FileDialog.cs names its namespace, which needs a type to exist in an assembly.
+// The file browser ships this library; FileLoader.cs names its namespace, which needs a type to exist in an assembly.
 namespace Ookii.Dialogs
 {
     internal class Placeholder { }
