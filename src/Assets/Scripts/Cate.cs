@@ -10,7 +10,7 @@ public class Cate : MonoBehaviour
     public UnityEngine.UI.LayoutElement LayoutElement;
     public GameObject background;
     private Vector3 offset;
-    public void inst(Categorie newCat)
+    public void Init(Categorie newCat)
     {
         this.myCategorie = newCat;
         this.button.buttonText = newCat.categorieName;

@@ -44,7 +44,7 @@ public class CategoryManager : MonoBehaviour
             man.AddCategory(tempCat);
             //Actual Spawn
             GameObject curObject = Instantiate(CategoryPrefab, Vector3.zero, Quaternion.identity, PrefabParent.transform);
-            curObject.transform.GetComponent<Cate>().inst(tempCat);
+            curObject.transform.GetComponent<Cate>().Init(tempCat);
             curObject.transform.localRotation = Quaternion.Euler(0, 180, 0);
             curObject.transform.SetAsFirstSibling();
             field.text = "";
@@ -68,7 +68,7 @@ public class CategoryManager : MonoBehaviour
     public void AddCategory(Categorie newCat)
     {
         GameObject curObject = Instantiate(CategoryPrefab, Vector3.zero, Quaternion.identity, PrefabParent.transform);
-        curObject.transform.GetComponent<Cate>().inst(newCat);
+        curObject.transform.GetComponent<Cate>().Init(newCat);
         curObject.transform.localRotation = Quaternion.Euler(0, 180, 0);
     }
 

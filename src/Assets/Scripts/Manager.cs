@@ -263,7 +263,7 @@ public class Manager : MonoBehaviour
             orderindex[i].transform.SetSiblingIndex(i);   
         }
     }
-    public void UpdateCateory(Categorie toUpdate)
+    public void UpdateCategory(Categorie toUpdate)
     {
         Categories[Categories.IndexOf(Categories.First(w => w.id == toUpdate.id))] = toUpdate;
     }
@@ -297,13 +297,13 @@ public class Manager : MonoBehaviour
         }
 
         Vector3 MousePos = Input.mousePosition;
-        var TargerObject = Holder.OrderByDescending(w => Vector3.Distance(w.transform.position, MousePos)).Last();
+        var TargetObject = Holder.OrderByDescending(w => Vector3.Distance(w.transform.position, MousePos)).Last();
 
 
         int aIndex = Categories.IndexOf(DraggedObject.myCategorie);
-        int bIndex = Categories.IndexOf(TargerObject.myCategorie);
+        int bIndex = Categories.IndexOf(TargetObject.myCategorie);
 
-        if (MousePos.y - TargerObject.transform.position.y > 0)
+        if (MousePos.y - TargetObject.transform.position.y > 0)
         {
             if (bIndex == 0)
             {

@@ -4,20 +4,20 @@ using Michsky.UI.Heat;
 public class QuestionButton : MonoBehaviour
 {
     private PanelButton butt;
-    private Question myQuestions;
+    private Question myQuestion;
     private string CategorieName;
     private bool goldenQuestion;
     void Awake()
     {
         butt = this.GetComponent<PanelButton>();
     }
-    public void SetButtonQuestion(Question newQuestion, string CatName, bool goldenTickte = false)
+    public void SetButtonQuestion(Question newQuestion, string CatName, bool goldenTicket = false)
     {
-        myQuestions = newQuestion;
-        goldenQuestion = goldenTickte;
-        if (goldenTickte)
+        myQuestion = newQuestion;
+        goldenQuestion = goldenTicket;
+        if (goldenTicket)
         {
-            butt.buttonText = myQuestions.pointWorth.ToString();
+            butt.buttonText = myQuestion.pointWorth.ToString();
         }
         butt.UpdateUI();
         CategorieName = CatName;
@@ -27,7 +27,7 @@ public class QuestionButton : MonoBehaviour
         butt.IsInteractable(false);
         butt.UpdateUI();
         Manager.instance.SwitchToViewQuesitons();
-        QuestionLooker.instance.SetQuestion(myQuestions, CategorieName, goldenQuestion);
+        QuestionLooker.instance.SetQuestion(myQuestion, CategorieName, goldenQuestion);
 
     }    
     public void Disable()

@@ -27,21 +27,21 @@ public class QuestionLooker : MonoBehaviour
             Destroy(this);
         }
     }
-    public void SetQuestion(Question newQuesiton, string CatName, bool goldenTicket = false)
+    public void SetQuestion(Question newQuestion, string CatName, bool goldenTicket = false)
     {
         this.CategorieName.text = CatName;
-        this.PointsText.text = (goldenTicket ? "2X ": "") + newQuesiton.pointWorth;
+        this.PointsText.text = (goldenTicket ? "2X ": "") + newQuestion.pointWorth;
         GoldenQuestion.SetActive(goldenTicket);
-        ChangeQuestionType((int)newQuesiton.Type);
+        ChangeQuestionType((int)newQuestion.Type);
 
-        switch (newQuesiton.Type)
+        switch (newQuestion.Type)
         {
             case QuestionType.Text:
-                QuestionOnlyText.text = newQuesiton.questionText;
+                QuestionOnlyText.text = newQuestion.questionText;
                 break;
             case QuestionType.Image:
-                ImageQuestionText.text = newQuesiton.questionText;
-                ImageDisplay.sprite = newQuesiton.image;
+                ImageQuestionText.text = newQuestion.questionText;
+                ImageDisplay.sprite = newQuestion.image;
                 ImageDisplay.preserveAspect = true;
                 break;
 

@@ -49,7 +49,7 @@ public class QuestionSetter : MonoBehaviour
         {
             currentCategorie.categorieName = Header.text;
         }
-        Manager.instance.UpdateCateory(currentCategorie);
+        Manager.instance.UpdateCategory(currentCategorie);
     }
 
     private void ResetLayout()

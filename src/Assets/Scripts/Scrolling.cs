@@ -3,13 +3,13 @@ using UnityEngine.UI;
 
 public class Scrolling : MonoBehaviour
 {
-    Vector3 startepos;
+    Vector3 startPosition;
     public int down = 1000;
     public GameObject target;
     public Scrollbar bar;
     void Awake()
     {
-        startepos = target.transform.localPosition;
+        startPosition = target.transform.localPosition;
 
     }
     private void Update()
@@ -22,7 +22,7 @@ public class Scrolling : MonoBehaviour
 
     public void Scroll()
     {
-        target.transform.localPosition = startepos + new Vector3(0,-bar.value * down,0);
+        target.transform.localPosition = startPosition + new Vector3(0,-bar.value * down,0);
     }
     public void Scroll(float value)
     {
