@@ -310,7 +310,6 @@ namespace UnityEngine
 
     public static class Mathf
     {
-        public static float Floor(float f) => MathF.Floor(f);
         public static float Clamp(float value, float min, float max) => Math.Clamp(value, min, max);
     }
 

@@ -159,7 +159,7 @@ public class Manager : MonoBehaviour
         }
 
         //golden Ticket Logic
-        int ticketCount = (int)Mathf.Floor(UsedCategorieCount / 3);
+        int ticketCount = UsedCategorieCount / 3;
 
         int[] golden = new int[useGoldenTicket ? ticketCount : 0];
         //randomChoose
@@ -238,7 +238,7 @@ public class Manager : MonoBehaviour
         for (int i = 0; i < Categories.Count; i++)
         {
             Categorie item = Categories[i];
-            item.boardNumber = 1 + (int)Mathf.Floor(i / 6);
+            item.boardNumber = 1 + i / CategorieCount;
             listcopy.Add(item);
         }
 
