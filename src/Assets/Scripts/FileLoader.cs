@@ -28,9 +28,7 @@ public class FileLoader : MonoBehaviour
 
 
 
-        Rect rec1 = new Rect(0, 0, texture.width, texture.height);
-        Vector2 vec = new Vector2(0.5f, 0.5f);
-        return Sprite.Create(texture, rec1, vec);
+        return Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
 
 
     }

@@ -16,12 +16,11 @@ public class QuestionInput : MonoBehaviour
 
     public Question GiveQuestion()
     {
-        var text = getCurrentQuestionText();
         return new Question()
         {
             pointWorth = int.TryParse(points.text, out var worth) ? worth : 0,
             Type = (QuestionType)currentType,
-            questionText = text,
+            questionText = getCurrentQuestionText(),
             image = returnImage,
         };
 
